@@ -181,13 +181,14 @@ namespace SoftwareUpdateTool
                 // product.StartUpdate is reached.
                 if(this.tabPageCtrl.SelectedTab == this.fwPage.MainPage)
                 { 
-                    if (CheckImagePid(this.phoneInfo, this.imageInfo) == S_NO_ERROR)
+                    long checkResult = CheckImagePid(this.phoneInfo, this.imageInfo);
+                    if (checkResult == S_NO_ERROR)
                     { 
                         this.StartUpdate();
                     }
                     else
                     {
-                        JumpToFinishTab_SKU_unmatched(ALRIRIO_RESULT_INVALID_SKU);                        
+                        JumpToFinishTab_SKU_unmatched(checkResult);                        
                     }
                 }
                 else
@@ -409,12 +410,6 @@ namespace SoftwareUpdateTool
             {
                 btnNext.Enabled = false;
 
-                if (toolParam.AutoTest && this.btnNext.Enabled)
-                {
-                    this.detector.EnableDetectDevice(false);
-                    Thread.Sleep(30 * 1000);
-                    this.autoRun = true;
-                }
                 if (this.detector.DeviceExist && (this.product != null))
                 {
                     // ScsiCmd_Ret receives the read result that DisplayDetectStatus checks for the
@@ -438,6 +433,13 @@ namespace SoftwareUpdateTool
 
                 DisplayButtons();
                 DisplayDetectStatus();
+
+                if (toolParam.AutoTest && this.btnNext.Enabled)
+                {
+                    this.detector.EnableDetectDevice(false);
+                    Thread.Sleep(30 * 1000);
+                    this.autoRun = true;
+                }
             }
             catch(Exception)
             {
@@ -756,7 +758,7 @@ namespace SoftwareUpdateTool
             labelUpdateVersion.Show();
             labelCurntImgVersion.Show();
             labelFinishTag.Visible = false;
-            labelFinishErrorMsg.Text = locale.LoadCombinedText("USERMSG_INVALID_IMAGE") + Environment.NewLine + message;
+            labelFinishErrorMsg.Text = locale.LoadCombinedText(result == ALRIRIO_RESULT_INVALID_VERCODE ? "USERMSG_NOT_ALLOW_DOWNGRADE" : "USERMSG_INVALID_IMAGE") + Environment.NewLine + message;
             labelFinishErrorMsg.Visible = true;
             picBoxWarningIcon.Location = new Point(250, 80);
             picBoxWarningIcon.BackgroundImage = global::SoftwareUpdateTool.Properties.Resources.Alririo_Error;

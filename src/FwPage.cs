@@ -8,6 +8,9 @@ namespace SoftwareUpdateTool
     /// </summary>
     abstract class FwPage
     {
+        private const long RESULT_OK = 0;
+        private const long RESULT_NOT_SUPPORT = 50103;
+
         protected string imagePath;
         protected TabPage tabMainPage;
         protected ToolParam toolParam;
@@ -30,6 +33,17 @@ namespace SoftwareUpdateTool
         public TabPage MainPage
         {
             get { return tabMainPage; }
+        }
+
+        /// <summary>
+        /// The product that flashes the image at ImagePath. When none fits, the result is never 0,
+        /// so the caller reports a failure.
+        /// </summary>
+        protected long GetProduct(ref Product product)
+        {
+            long result;
+            product = Product.GetProduct(toolParam, imagePath, out result);
+            return (product == null && result == RESULT_OK) ? RESULT_NOT_SUPPORT : result;
         }
     }
 }

@@ -2,6 +2,47 @@ using System;
 
 namespace SoftwareUpdateTool
 {
+    /// <summary>
+    /// A phone model whose recovery needs Form1's warning page; each subclass holds the key
+    /// combination that puts its models into download mode (WarningTextStp3).
+    /// </summary>
+    internal class Model
+    {
+        protected string warningTextStp3;
+
+        public Model(Locale locale)
+        {
+            warningTextStp3 = string.Empty;
+        }
+
+        public string WarningTextStp3
+        {
+            get { return warningTextStp3; }
+        }
+
+        public static bool NeedWarningPage(string model)
+        {
+            return ModelF0X.MatchModel(model) || ModelSAX.MatchModel(model) || ModelSA3.MatchModel(model) || ModelFM6.MatchModel(model)
+                || ModelFA3.MatchModel(model) || ModelFB0.MatchModel(model) || ModelAUX.MatchModel(model) || ModelAD1.MatchModel(model);
+        }
+
+        /// <summary>
+        /// The class whose MatchModel accepts the model, or null when none does.
+        /// </summary>
+        public static Model CreateModel(string model, Locale locale)
+        {
+            if (ModelF0X.MatchModel(model)) return new ModelF0X(locale);
+            if (ModelSAX.MatchModel(model)) return new ModelSAX(locale);
+            if (ModelSA3.MatchModel(model)) return new ModelSA3(locale);
+            if (ModelFM6.MatchModel(model)) return new ModelFM6(locale);
+            if (ModelFA3.MatchModel(model)) return new ModelFA3(locale);
+            if (ModelFB0.MatchModel(model)) return new ModelFB0(locale);
+            if (ModelAUX.MatchModel(model)) return new ModelAUX(locale);
+            if (ModelAD1.MatchModel(model)) return new ModelAD1(locale);
+            return null;
+        }
+    }
+
     internal class ModelF0X : Model
     {
         /// <summary>

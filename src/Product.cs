@@ -45,8 +45,8 @@ namespace SoftwareUpdateTool
             this.toolParam = toolParam;
             this.runCount = 0;
             // Uses the drive letter of the system directory, e.g. "C:" from "C:\Windows\system32",
-            // giving "C:\LogData\RUT\".
-            logFolder = string.Format(@"{0}\LogData\RUT\", Environment.SystemDirectory.Substring(0, 2));
+            // giving "C:\LogData\RUT\"; where there is no system directory, the root folder.
+            logFolder = string.Format(@"{0}\LogData\RUT\", Environment.SystemDirectory.Split('\\')[0]);
             // CreateDirectory does nothing if the folder exists, so constructing several handlers
             // is harmless.
             Directory.CreateDirectory(logFolder);
