@@ -1,16 +1,18 @@
 namespace SoftwareUpdateTool
 {
+    using System;
+    using System.Runtime.InteropServices;
     using System.Text;
     using System.Windows.Forms;
 
     // Callbacks the QPD component (QpdCmp.dll) calls while it flashes. Each returns the user's
-    // choice as a DialogResult value; an entered IMEI or SPC comes back through the buffer.
-    internal delegate int ShowEnterImeiDialogDelegate(StringBuilder imei, int size);
-    internal delegate int ShowReEnterImeiDialogDelegate(StringBuilder imei, int size);
+    // choice as a DialogResult value; an entered IMEI or SPC comes back through the caller's buffer.
+    internal delegate int ShowEnterImeiDialogDelegate(IntPtr imei, int size);
+    internal delegate int ShowReEnterImeiDialogDelegate(IntPtr imei, int size);
     internal delegate int ShowReBuildNvDialogDelegate(string imei);
     internal delegate int ShowModelNotMatchDialogDelegate();
-    internal delegate int ShowEnterSpcDialogDelegate(StringBuilder spc, int size);
-    internal delegate int ShowReEnterSpcDialogDelegate(StringBuilder spc, int size);
+    internal delegate int ShowEnterSpcDialogDelegate(IntPtr spc, int size);
+    internal delegate int ShowReEnterSpcDialogDelegate(IntPtr spc, int size);
     internal delegate int ShowWarningDialogDelegate(int caseId);
 
     /// <summary>
@@ -27,7 +29,7 @@ namespace SoftwareUpdateTool
     /// </summary>
     internal static class UserInterAction
     {
-        public static int ShowEnterImeiDialog(StringBuilder imei, int size)
+        public static int ShowEnterImeiDialog(IntPtr imei, int size)
         {
             using (FormUserEnterImei form = new FormUserEnterImei())
             {
@@ -35,7 +37,7 @@ namespace SoftwareUpdateTool
             }
         }
 
-        public static int ShowReEnterImeiDialog(StringBuilder imei, int size)
+        public static int ShowReEnterImeiDialog(IntPtr imei, int size)
         {
             using (FormUserReEnterImei form = new FormUserReEnterImei())
             {
@@ -56,12 +58,12 @@ namespace SoftwareUpdateTool
             return ShowWarningDialog((int)WarningCaseID.eWarningSkuNotMatch);
         }
 
-        public static int ShowEnterSpcDialog(StringBuilder spc, int size)
+        public static int ShowEnterSpcDialog(IntPtr spc, int size)
         {
             return ShowSpcDialog("USER_ENTER_SPC_MSG", spc, size);
         }
 
-        public static int ShowReEnterSpcDialog(StringBuilder spc, int size)
+        public static int ShowReEnterSpcDialog(IntPtr spc, int size)
         {
             return ShowSpcDialog("USER_REENTER_SPC_MSG", spc, size);
         }
@@ -75,7 +77,7 @@ namespace SoftwareUpdateTool
             }
         }
 
-        private static int ShowSpcDialog(string messageKey, StringBuilder spc, int size)
+        private static int ShowSpcDialog(string messageKey, IntPtr spc, int size)
         {
             using (FormUserEnterSpc form = new FormUserEnterSpc(messageKey))
             {
@@ -84,14 +86,16 @@ namespace SoftwareUpdateTool
         }
 
         /// <summary>
-        /// On Retry the entered text goes into the caller's buffer, cut to its size.
+        /// On Retry the entered text goes into the caller's buffer of size bytes, cut to fit.
         /// </summary>
-        private static int Answer(DialogResult result, string text, StringBuilder buffer, int size)
+        private static int Answer(DialogResult result, string text, IntPtr buffer, int size)
         {
-            if (result == DialogResult.Retry && text != null)
+            if (result == DialogResult.Retry && text != null && size > 0)
             {
-                buffer.Length = 0;
-                buffer.Append(text.Length < size ? text : text.Substring(0, size - 1));
+                byte[] bytes = Encoding.ASCII.GetBytes(text);
+                int length = Math.Min(bytes.Length, size - 1);
+                Marshal.Copy(bytes, 0, buffer, length);
+                Marshal.WriteByte(buffer, length, 0);
             }
             return (int)result;
         }
