@@ -113,5 +113,15 @@ namespace SoftwareUpdateTool.Tests
             PressNext("tabPageFinish");
             Assert.AreEqual("Congratulations!", Text("labelFinishTag"));
         }
+
+        [Test]
+        public void AutoTestPressesNextByItselfOnceThePhoneIsReady()
+        {
+            SetConfig("AutoTest", "1");
+            OpenPreparationPage();
+
+            Assert.IsTrue(WaitFor(() => MyCommonFunction.Common.ReadIniString("AutoTest", "0001", ConfigFile) == "0", 60000));
+            Assert.AreEqual("ALRIRIO_T500_3B_00WW_001_EUU", Phone("version"));
+        }
     }
 }
