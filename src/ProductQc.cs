@@ -181,8 +181,8 @@ namespace SoftwareUpdateTool
         }
 
         /// <summary>
-        /// Opens the component only to read the device status, then unloads it; unlike StartUpdate,
-        /// it does not unload after an InitDll failure.
+        /// Opens the component only to read the device status, then unloads it; as StartUpdate does,
+        /// it also unloads after an InitDll failure.
         /// </summary>
         public override long PollingDlPortStatus()
         {
@@ -199,6 +199,7 @@ namespace SoftwareUpdateTool
                 runCount++;
                 if ((result = update.InitDll(toolParam.ToolFolder + @"\")) != 0)
                 {
+                    update.UnloadDll();
                     lastErrMsg = "InitDll return fails...";
                     return result;
                 }
@@ -244,7 +245,7 @@ namespace SoftwareUpdateTool
 
         /// <summary>
         /// Takes the hex digits between "0x" and the next ")", e.g. "fail (0x1A)" gives 26; if
-        /// either marker is missing, it returns QPD_BAD_IMAGE.
+        /// either marker or the digits are missing, it returns QPD_BAD_IMAGE.
         /// </summary>
         private long RetrieveErrorCode(string message)
         {
@@ -259,8 +260,9 @@ namespace SoftwareUpdateTool
 
             pos2 -= ")".Length;
 
-            // Int64.Parse throws on non-hex text or an empty span, such as "0x)".
-            return Int64.Parse(message.Substring(pos1, pos2 - pos1 + 1), NumberStyles.AllowHexSpecifier);
+            // Non-hex text or an empty span, such as "0x)", is a bad image too.
+            long code;
+            return Int64.TryParse(message.Substring(pos1, pos2 - pos1 + 1), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out code) ? code : QPD_BAD_IMAGE;
         }
 
         private long SetParams(string imagePath)

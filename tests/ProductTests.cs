@@ -108,6 +108,7 @@ namespace SoftwareUpdateTool.Tests
             Product product = ProductOf("alririo_t500.mlf");
             Assert.AreEqual(50705L, Call(product, "RetrieveErrorCode", "Download fail (0xC611)"));
             Assert.AreEqual(17L, Call(product, "RetrieveErrorCode", "Download fail"));
+            Assert.AreEqual(17L, Call(product, "RetrieveErrorCode", "Download fail (0x)"));
 
             SetPhone("battery", "5");
             product.StartUpdate(Image("alririo_t500.mlf"));
