@@ -1150,7 +1150,7 @@ namespace SoftwareUpdateTool
                 DisplayOptions();
                 return true;
             }
-            return false;
+            return base.ProcessDialogKey(keyData);
         }
 
         private void ClearProgressMessage()

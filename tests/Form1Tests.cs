@@ -301,6 +301,11 @@ namespace SoftwareUpdateTool.Tests
 
             Assert.IsTrue(hook.PreFilterMessage(ref onTabs));
             Assert.IsFalse(hook.PreFilterMessage(ref onPath));
+
+            TextBox path = Get<TextBox>(form, "textBoxSelectedFw");
+            path.Focus();
+            Assert.IsTrue((bool)Call(form, "ProcessDialogKey", Keys.Tab));
+            Assert.IsFalse(path.Focused);
         }
 
         [Test]
