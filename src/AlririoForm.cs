@@ -196,7 +196,9 @@ namespace SoftwareUpdateTool
                     if(this.tabPageCtrl.SelectedTab == this.tabPageFinish)
                     {
                         // From the finish page, Next returns to the firmware page for another
-                        // update.
+                        // update, taking back the labels and the icon that other pages moved away.
+                        this.tabPageBundledFw.Controls.AddRange(new Control[] { labelBundleUpdateVersion, labelBundleCurntImgVersion, labelUpdateVersion, labelCurntImgVersion, picBoxWarningIcon });
+                        picBoxWarningIcon.Location = new Point(labelBundledFwWarning.Location.X - picBoxWarningIcon.Width, labelBundledFwWarning.Location.Y);
                         this.tabPageCtrl.SelectTab(this.fwPage.MainPage);
                     }
                     else if(this.tabPageCtrl.SelectedTab == this.tabPageWelcome)
@@ -473,6 +475,8 @@ namespace SoftwareUpdateTool
         private void ClearErrorMessage()
         {
             this.labelFinishTag.Text = locale.LoadText("FINISH_TAG_SUCCESS");
+            this.labelFinishTag.Visible = true;
+            this.labelFinishErrorMsg.Location = new Point(250, 104);
             this.labelFinishErrorCode.Visible = false;
             this.labelFinishErrorCode.Text = "";
             this.labelFinishErrorMsg.Visible = false;
@@ -764,8 +768,9 @@ namespace SoftwareUpdateTool
             picBoxWarningIcon.BackgroundImage = global::SoftwareUpdateTool.Properties.Resources.Alririo_Error;
             picBoxWarningIcon.Show();
             labelFinishErrorMsg.Location = new Point(picBoxWarningIcon.Location.X + picBoxWarningIcon.Width, picBoxWarningIcon.Location.Y);
-            btnCancel.Text = locale.LoadCombinedText("BTN_OK");
             tabPageCtrl.SelectTab(tabPageFinish);
+            // After SelectTab, whose page change sets the Finish text.
+            btnCancel.Text = locale.LoadCombinedText("BTN_OK");
         }
 
         /// <summary>

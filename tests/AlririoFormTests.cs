@@ -78,6 +78,14 @@ namespace SoftwareUpdateTool.Tests
 
             Assert.AreEqual("The image is not valid for this phone." + Environment.NewLine + "ALRIRIO_T500_XXXX_00WW_002_EUU", Text("labelFinishErrorMsg"));
             Assert.AreEqual("ALRIRIO_T500_3A_00WW_002_EUU", Phone("version"));
+
+            SetPhone("version", "ALRIRIO_T500_3A_00WW_001_EUU");
+            PressNext("tabPageBundledFw");
+            Assert.AreEqual(Get<TabPage>(form, "tabPageBundledFw"), Get<Label>(form, "labelCurntImgVersion").Parent);
+            Assert.IsTrue(WaitFor(() => Text("labelCurntImgVersion") == "ALRIRIO_T500_3A_00WW_001_EUU"));
+            PressNext("tabPageFinish");
+            Assert.IsTrue(Get<Label>(form, "labelFinishTag").Visible);
+            Assert.AreEqual("Congratulations!", Text("labelFinishTag"));
         }
 
         [Test]
