@@ -67,7 +67,7 @@ namespace SoftwareUpdateTool
                 ReloadDefaultTexts();
                 this.runTime = 0;
                 this.title = this.Text;
-                ResigterComponents();
+                RegisterComponents();
                 this.detector = new MyDevice(this.toolParam, new MyDevice.OnDeviceModeChangedDelegate(this.OnDeviceModeChanged));
                 JudgePage();
                 detectThread = new Thread(new ThreadStart(detector.DoDetectDevice));
@@ -137,8 +137,8 @@ namespace SoftwareUpdateTool
             this.labelBundledFwWarning.Text = this.locale.LoadCombinedText(this.labelBundledFwWarning.Text);
             this.labelBundledFwStatus.Text = this.locale.LoadCombinedText(this.labelBundledFwStatus.Text);
             this.labelProgressTitle.Text = this.locale.LoadCombinedText(this.labelProgressTitle.Text);
-            this.labelProgreeMsg.Text = this.locale.LoadCombinedText(this.labelProgreeMsg.Text);
-            this.labelProgreeForceDownloadNotify.Text = this.locale.LoadCombinedText(this.labelProgreeForceDownloadNotify.Text);
+            this.labelProgressMsg.Text = this.locale.LoadCombinedText(this.labelProgressMsg.Text);
+            this.labelProgressForceDownloadNotify.Text = this.locale.LoadCombinedText(this.labelProgressForceDownloadNotify.Text);
             this.labelProgressWarning.Text = this.locale.LoadCombinedText(this.labelProgressWarning.Text);
             this.labelFinishTitle.Text = this.locale.LoadCombinedText(this.labelFinishTitle.Text);
             this.labelFinishTag.Text = this.locale.LoadCombinedText(this.labelFinishTag.Text);
@@ -512,7 +512,7 @@ namespace SoftwareUpdateTool
         /// waiting for each to finish. A failed registration is only logged and does not stop the
         /// tool.
         /// </summary>
-        private void ResigterComponents()
+        private void RegisterComponents()
         {
             string path = Path.GetDirectoryName(Application.ExecutablePath);
             string[] registerList = new string[] { 
@@ -832,7 +832,7 @@ namespace SoftwareUpdateTool
         {
             tabPageProgress.Controls.Add(this.picBoxWarningIcon);
             picBoxWarningIcon.BackgroundImage = global::SoftwareUpdateTool.Properties.Resources.Alririo_Warning;
-            picBoxWarningIcon.Location = new Point(labelProgreeMsg.Location.X, labelProgreeMsg.Location.Y + labelProgreeMsg.Height + 25);
+            picBoxWarningIcon.Location = new Point(labelProgressMsg.Location.X, labelProgressMsg.Location.Y + labelProgressMsg.Height + 25);
             labelProgressWarning.Location = new Point(picBoxWarningIcon.Location.X + picBoxWarningIcon.Width, picBoxWarningIcon.Location.Y);
             picBoxWarningIcon.Show();
         }
@@ -1067,10 +1067,10 @@ namespace SoftwareUpdateTool
             this.labelWelcomeMsg = new System.Windows.Forms.Label();
             this.labelWelcomeTag = new System.Windows.Forms.Label();
             this.tabPageProgress = new System.Windows.Forms.TabPage();
-            this.labelProgreeForceDownloadNotify = new System.Windows.Forms.Label();
+            this.labelProgressForceDownloadNotify = new System.Windows.Forms.Label();
             this.labelProgressTitle = new System.Windows.Forms.Label();
             this.labelProgressWarning = new System.Windows.Forms.Label();
-            this.labelProgreeMsg = new System.Windows.Forms.Label();
+            this.labelProgressMsg = new System.Windows.Forms.Label();
             this.progressBarUpdate = new Framework.Controls.XpProgressBar();
             this.tabPageFinish = new System.Windows.Forms.TabPage();
             this.labelFinishErrorMsg = new System.Windows.Forms.Label();
@@ -1198,10 +1198,10 @@ namespace SoftwareUpdateTool
             // 
             this.tabPageProgress.BackgroundImage = global::SoftwareUpdateTool.Properties.Resources.Alririo_background;
             this.tabPageProgress.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
-            this.tabPageProgress.Controls.Add(this.labelProgreeForceDownloadNotify);
+            this.tabPageProgress.Controls.Add(this.labelProgressForceDownloadNotify);
             this.tabPageProgress.Controls.Add(this.labelProgressTitle);
             this.tabPageProgress.Controls.Add(this.labelProgressWarning);
-            this.tabPageProgress.Controls.Add(this.labelProgreeMsg);
+            this.tabPageProgress.Controls.Add(this.labelProgressMsg);
             this.tabPageProgress.Controls.Add(this.progressBarUpdate);
             this.tabPageProgress.Location = new System.Drawing.Point(4, 25);
             this.tabPageProgress.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
@@ -1211,19 +1211,19 @@ namespace SoftwareUpdateTool
             this.tabPageProgress.Text = "tabPageProgress";
             this.tabPageProgress.UseVisualStyleBackColor = true;
             // 
-            // labelProgreeForceDownloadNotify
+            // labelProgressForceDownloadNotify
             // 
-            this.labelProgreeForceDownloadNotify.AllowDrop = true;
-            this.labelProgreeForceDownloadNotify.AutoEllipsis = true;
-            this.labelProgreeForceDownloadNotify.AutoSize = true;
-            this.labelProgreeForceDownloadNotify.Font = new System.Drawing.Font("Verdana", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.labelProgreeForceDownloadNotify.ForeColor = System.Drawing.Color.Red;
-            this.labelProgreeForceDownloadNotify.Location = new System.Drawing.Point(246, 376);
-            this.labelProgreeForceDownloadNotify.Name = "labelProgreeForceDownloadNotify";
-            this.labelProgreeForceDownloadNotify.Size = new System.Drawing.Size(270, 16);
-            this.labelProgreeForceDownloadNotify.TabIndex = 13;
-            this.labelProgreeForceDownloadNotify.Text = "PROGRESS_FORCE_DOWNLOAD_NOTIFY";
-            this.labelProgreeForceDownloadNotify.Visible = false;
+            this.labelProgressForceDownloadNotify.AllowDrop = true;
+            this.labelProgressForceDownloadNotify.AutoEllipsis = true;
+            this.labelProgressForceDownloadNotify.AutoSize = true;
+            this.labelProgressForceDownloadNotify.Font = new System.Drawing.Font("Verdana", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.labelProgressForceDownloadNotify.ForeColor = System.Drawing.Color.Red;
+            this.labelProgressForceDownloadNotify.Location = new System.Drawing.Point(246, 376);
+            this.labelProgressForceDownloadNotify.Name = "labelProgressForceDownloadNotify";
+            this.labelProgressForceDownloadNotify.Size = new System.Drawing.Size(270, 16);
+            this.labelProgressForceDownloadNotify.TabIndex = 13;
+            this.labelProgressForceDownloadNotify.Text = "PROGRESS_FORCE_DOWNLOAD_NOTIFY";
+            this.labelProgressForceDownloadNotify.Visible = false;
             // 
             // labelProgressTitle
             // 
@@ -1246,14 +1246,14 @@ namespace SoftwareUpdateTool
             this.labelProgressWarning.TabIndex = 9;
             this.labelProgressWarning.Text = "PROGRESS_WARNING";
             // 
-            // labelProgreeMsg
+            // labelProgressMsg
             // 
-            this.labelProgreeMsg.AutoSize = true;
-            this.labelProgreeMsg.Location = new System.Drawing.Point(247, 131);
-            this.labelProgreeMsg.Name = "labelProgreeMsg";
-            this.labelProgreeMsg.Size = new System.Drawing.Size(114, 16);
-            this.labelProgreeMsg.TabIndex = 1;
-            this.labelProgreeMsg.Text = "PROGRESS_MSG";
+            this.labelProgressMsg.AutoSize = true;
+            this.labelProgressMsg.Location = new System.Drawing.Point(247, 131);
+            this.labelProgressMsg.Name = "labelProgressMsg";
+            this.labelProgressMsg.Size = new System.Drawing.Size(114, 16);
+            this.labelProgressMsg.TabIndex = 1;
+            this.labelProgressMsg.Text = "PROGRESS_MSG";
             // 
             // progressBarUpdate
             // 
@@ -1659,8 +1659,8 @@ namespace SoftwareUpdateTool
         private System.Windows.Forms.Label labelFinishErrorMsg;
         private System.Windows.Forms.Label labelBundledFwTag;
         private System.Windows.Forms.Label labelBundledFwWarning;
-        private System.Windows.Forms.Label labelProgreeForceDownloadNotify;
-        private System.Windows.Forms.Label labelProgreeMsg;
+        private System.Windows.Forms.Label labelProgressForceDownloadNotify;
+        private System.Windows.Forms.Label labelProgressMsg;
         private System.Windows.Forms.Timer timerCountRunTime;
         private System.Windows.Forms.Timer timerAutoRun;
         private System.Windows.Forms.PictureBox picBoxProduction;

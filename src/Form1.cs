@@ -59,7 +59,7 @@ namespace SoftwareUpdateTool
             this.tabPageProgress = new System.Windows.Forms.TabPage();
             this.labelProgressTitle = new System.Windows.Forms.Label();
             this.labelProgressWarning = new System.Windows.Forms.Label();
-            this.labelProgreeMsg = new System.Windows.Forms.Label();
+            this.labelProgressMsg = new System.Windows.Forms.Label();
             this.progressBarUpdate = new Framework.Controls.XpProgressBar();
             this.tabPageFinish = new System.Windows.Forms.TabPage();
             this.labelFinishErrorMsg = new System.Windows.Forms.Label();
@@ -287,7 +287,7 @@ namespace SoftwareUpdateTool
             this.tabPageProgress.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Zoom;
             this.tabPageProgress.Controls.Add(this.labelProgressTitle);
             this.tabPageProgress.Controls.Add(this.labelProgressWarning);
-            this.tabPageProgress.Controls.Add(this.labelProgreeMsg);
+            this.tabPageProgress.Controls.Add(this.labelProgressMsg);
             this.tabPageProgress.Controls.Add(this.progressBarUpdate);
             this.tabPageProgress.Location = new System.Drawing.Point(4, 25);
             this.tabPageProgress.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
@@ -318,14 +318,14 @@ namespace SoftwareUpdateTool
             this.labelProgressWarning.TabIndex = 9;
             this.labelProgressWarning.Text = "PROGRESS_WARNING";
             // 
-            // labelProgreeMsg
+            // labelProgressMsg
             // 
-            this.labelProgreeMsg.AutoSize = true;
-            this.labelProgreeMsg.Location = new System.Drawing.Point(36, 144);
-            this.labelProgreeMsg.Name = "labelProgreeMsg";
-            this.labelProgreeMsg.Size = new System.Drawing.Size(114, 16);
-            this.labelProgreeMsg.TabIndex = 1;
-            this.labelProgreeMsg.Text = "PROGRESS_MSG";
+            this.labelProgressMsg.AutoSize = true;
+            this.labelProgressMsg.Location = new System.Drawing.Point(36, 144);
+            this.labelProgressMsg.Name = "labelProgressMsg";
+            this.labelProgressMsg.Size = new System.Drawing.Size(114, 16);
+            this.labelProgressMsg.TabIndex = 1;
+            this.labelProgressMsg.Text = "PROGRESS_MSG";
             // 
             // progressBarUpdate
             // 
@@ -643,7 +643,7 @@ namespace SoftwareUpdateTool
                 
                 // This runs before MyDevice is created, so the COM components are registered
                 // before anything here uses them.
-                ResigterComponents();
+                RegisterComponents();
 
                 this.detector = new MyDevice(this.toolParam, new MyDevice.OnDeviceModeChangedDelegate(OnDeviceModeChanged));
                 
@@ -760,7 +760,7 @@ namespace SoftwareUpdateTool
             this.labelBundledFwStatus.Text = locale.LoadCombinedText(this.labelBundledFwStatus.Text);
 
             this.labelProgressTitle.Text = locale.LoadCombinedText(this.labelProgressTitle.Text);
-            this.labelProgreeMsg.Text = locale.LoadCombinedText(this.labelProgreeMsg.Text);
+            this.labelProgressMsg.Text = locale.LoadCombinedText(this.labelProgressMsg.Text);
             this.labelProgressWarning.Text = locale.LoadCombinedText(this.labelProgressWarning.Text);
 
             this.labelWarningTitle.Text = locale.LoadCombinedText(this.labelWarningTitle.Text);
@@ -1203,7 +1203,7 @@ namespace SoftwareUpdateTool
         /// /s, one at a time. WaitForExit blocks the constructor until each call finishes. Missing
         /// DLLs are skipped, and a non-zero exit code is only logged, never thrown.
         /// </summary>
-        private void ResigterComponents()
+        private void RegisterComponents()
         {
             string av_folder = Path.GetDirectoryName(Application.ExecutablePath);
             string[] av_dll = { "CommandSvr.dll", "DatabaseCmp.dll", "DebugViewSvr.dll", "ErrMapSvr.dll", "LogFileSvr.dll", "QpdCmp.dll", "TappCmdSvr.dll", "RomUpdateSvr.dll", "NvCmp2.dll" };
@@ -1598,7 +1598,7 @@ namespace SoftwareUpdateTool
         private System.Windows.Forms.Label labelFinishErrorMsg;
         private System.Windows.Forms.Label labelBundledFwTag;
         private System.Windows.Forms.Label labelBundledFwWarning;
-        private System.Windows.Forms.Label labelProgreeMsg;
+        private System.Windows.Forms.Label labelProgressMsg;
         private Framework.Controls.XpProgressBar progressBarUpdate;
         private System.Windows.Forms.Timer timerCountRunTime;
         private System.Windows.Forms.Timer timerAutoRun;

@@ -103,13 +103,13 @@ namespace SoftwareUpdateTool
         {
             locale = Locale.CreateLocale(System.Windows.Forms.Application.ExecutablePath);
             InitializeComponent();
-            // Default message, kept when SetMesssageLocaleId gets an unknown case id.
+            // Default message, kept when SetMessageLocaleId gets an unknown case id.
             msgLocaleId = "USER_WARNING_MSG_1";
         }
         /// <summary>
         /// Call this before the form loads, because the key is only looked up in the Load handler.
         /// </summary>
-        public void SetMesssageLocaleId(int caseId)
+        public void SetMessageLocaleId(int caseId)
         {
             switch ((WarningCaseID)caseId)
             {

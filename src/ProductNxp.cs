@@ -33,7 +33,7 @@ namespace SoftwareUpdateTool
             {
                 update.SetParam(ROM_SET_USER, (int)toolParam.ToolUser);
                 update.SetParam(ROM_SET_BUNDLED_IMG, toolParam.BundledImageExist ? 1 : 0);
-                update.SetParam(ROM_SET_ALLOW_DOWNGRADE, toolParam.AllowDonwgrade ? 1 : 0);
+                update.SetParam(ROM_SET_ALLOW_DOWNGRADE, toolParam.AllowDowngrade ? 1 : 0);
                 runCount++;
 
                 long result;

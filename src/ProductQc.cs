@@ -275,12 +275,12 @@ namespace SoftwareUpdateTool
                 case QpdUiType.UNKNOEN_TYPE:
                     update.SetParam(QPD_SET_UIMG_TYPE, (int)updateType);
                     // Non-NB0 images always allow downgrade; only NB0 images follow the
-                    // AllowDonwgrade setting.
+                    // AllowDowngrade setting.
                     update.SetParam(QPD_SET_ALLOW_DOWNGRADE, 1);
                     break;
                 case QpdUiType.NB0_TYPE:
                     update.SetParam(QPD_SET_UIMG_TYPE, (int)updateType);
-                    update.SetParam(QPD_SET_ALLOW_DOWNGRADE, toolParam.AllowDonwgrade ? 1 : 0);
+                    update.SetParam(QPD_SET_ALLOW_DOWNGRADE, toolParam.AllowDowngrade ? 1 : 0);
                     break;
 
                 // Unreachable while JudgeQpdUiType returns only these two values.

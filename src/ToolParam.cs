@@ -95,7 +95,7 @@ namespace SoftwareUpdateTool
             get { return ReadSetting("DisplayDetailMessage") == "1"; }
         }
 
-        public bool AllowDonwgrade
+        public bool AllowDowngrade
         {
             get { return ReadSetting("AllowDowngrade") == "1"; }
         }

@@ -72,7 +72,7 @@ namespace SoftwareUpdateTool
         {
             using (FormUserWarning form = new FormUserWarning())
             {
-                form.SetMesssageLocaleId(caseId);
+                form.SetMessageLocaleId(caseId);
                 return (int)form.ShowDialog();
             }
         }
