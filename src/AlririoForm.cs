@@ -844,14 +844,13 @@ namespace SoftwareUpdateTool
             picBoxWarningIcon.Show();
             labelRecoveryTag.Text = locale.LoadText("WARNING_TAG");
             labelRecoveryTag.Location = new Point(picBoxWarningIcon.Location.X + picBoxWarningIcon.Width, picBoxWarningIcon.Location.Y);
-            string greturn = Environment.NewLine + Environment.NewLine;
-            string g01 = locale.LoadText("WARNING_STP1");
-            string g02 = locale.LoadText("WARNING_STP2");
+            string blankLine = Environment.NewLine + Environment.NewLine;
+            string step1 = locale.LoadText("WARNING_STP1");
+            string step2 = locale.LoadText("WARNING_STP2");
             // WARNING_STP3_1 is a format string whose {0} takes the localized volume-up key name.
-            string g03 = string.Format(locale.LoadText("WARNING_STP3_1"), locale.LoadText("VOL_UP_KEY"));
-            string g04 = locale.LoadText("WARNING_STP4");
-            string step_message = g01 + greturn + g02 + greturn + g03 + greturn + g04;
-            labelRecoveryStp.Text = step_message;
+            string step3 = string.Format(locale.LoadText("WARNING_STP3_1"), locale.LoadText("VOL_UP_KEY"));
+            string step4 = locale.LoadText("WARNING_STP4");
+            labelRecoveryStp.Text = step1 + blankLine + step2 + blankLine + step3 + blankLine + step4;
             labelRecoveryStp.Location = new Point(picBoxWarningIcon.Location.X, labelRecoveryTag.Location.Y + labelRecoveryTag.Height + 20);
         }
 

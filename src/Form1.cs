@@ -1205,18 +1205,18 @@ namespace SoftwareUpdateTool
         /// </summary>
         private void RegisterComponents()
         {
-            string av_folder = Path.GetDirectoryName(Application.ExecutablePath);
-            string[] av_dll = { "CommandSvr.dll", "DatabaseCmp.dll", "DebugViewSvr.dll", "ErrMapSvr.dll", "LogFileSvr.dll", "QpdCmp.dll", "TappCmdSvr.dll", "RomUpdateSvr.dll", "NvCmp2.dll" };
-            foreach (string dll in av_dll)
+            string folder = Path.GetDirectoryName(Application.ExecutablePath);
+            string[] registerList = { "CommandSvr.dll", "DatabaseCmp.dll", "DebugViewSvr.dll", "ErrMapSvr.dll", "LogFileSvr.dll", "QpdCmp.dll", "TappCmdSvr.dll", "RomUpdateSvr.dll", "NvCmp2.dll" };
+            foreach (string dll in registerList)
             {
-                if (File.Exists(Path.Combine(av_folder, dll)))
+                if (File.Exists(Path.Combine(folder, dll)))
                 {
                     Process proc = new Process();
                     proc.StartInfo.FileName = "regsvr32.exe";
                     proc.StartInfo.UseShellExecute = false;
                     proc.StartInfo.CreateNoWindow = true;
                     proc.StartInfo.RedirectStandardOutput = true;
-                    proc.StartInfo.Arguments = string.Format("/s \"{0}\"", Path.Combine(av_folder, dll));
+                    proc.StartInfo.Arguments = string.Format("/s \"{0}\"", Path.Combine(folder, dll));
                     proc.Start();
                     proc.WaitForExit();
                     if (proc.ExitCode != 0)
@@ -1431,34 +1431,34 @@ namespace SoftwareUpdateTool
             List<string> results = new List<string>();
             if (this.product != null)
             {
-                string v_key = locale.LoadCombinedText("SELECTED_FW_OPTION_1");
-                if (this.product.HasOption(imagePath, GetOptionValue(v_key)))
+                string optionText = locale.LoadCombinedText("SELECTED_FW_OPTION_1");
+                if (this.product.HasOption(imagePath, GetOptionValue(optionText)))
                 {
-                    results.Add(v_key);
+                    results.Add(optionText);
                 }
 
-                v_key = locale.LoadCombinedText("SELECTED_FW_OPTION_2");
-                if (this.product.HasOption(imagePath, GetOptionValue(v_key)))
+                optionText = locale.LoadCombinedText("SELECTED_FW_OPTION_2");
+                if (this.product.HasOption(imagePath, GetOptionValue(optionText)))
                 {
-                    results.Add(v_key);
+                    results.Add(optionText);
                 }
 
-                v_key = locale.LoadCombinedText("SELECTED_FW_OPTION_3");
-                if (this.product.HasOption(imagePath, GetOptionValue(v_key)))
+                optionText = locale.LoadCombinedText("SELECTED_FW_OPTION_3");
+                if (this.product.HasOption(imagePath, GetOptionValue(optionText)))
                 {
-                    results.Add(v_key);
+                    results.Add(optionText);
                 }
 
-                v_key = locale.LoadCombinedText("SELECTED_FW_OPTION_4");
-                if (this.product.HasOption(imagePath, GetOptionValue(v_key)))
+                optionText = locale.LoadCombinedText("SELECTED_FW_OPTION_4");
+                if (this.product.HasOption(imagePath, GetOptionValue(optionText)))
                 {
-                    results.Add(v_key);
+                    results.Add(optionText);
                 }
 
-                v_key = locale.LoadCombinedText("SELECTED_FW_OPTION_0");
+                optionText = locale.LoadCombinedText("SELECTED_FW_OPTION_0");
                 if (results.Count > 0)
                 {
-                    results.Insert(0, v_key);
+                    results.Insert(0, optionText);
                 }
             }
             return results;
