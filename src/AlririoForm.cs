@@ -160,8 +160,7 @@ namespace SoftwareUpdateTool
             try
             {
                 DisableButtons();
-                TabPage page = this.pageFlow.PrevPageOf(this.tabPageCtrl.SelectedTab);
-                this.tabPageCtrl.SelectTab(page);
+                this.tabPageCtrl.SelectTab(this.pageFlow.PrevPageOf(this.tabPageCtrl.SelectedTab));
             }
             catch(Exception ex)
             {
@@ -295,7 +294,7 @@ namespace SoftwareUpdateTool
                 {
                     key = "XXX_STATUS_NEXT";
                 }
-                else if (ScsiCmd_Ret == ERROR_ACCESS_DENIED)//50309
+                else if (ScsiCmd_Ret == ERROR_ACCESS_DENIED)
                 {
                     key = "XXX_STATUS_ACCESS_DEVICE_DENY";
                     labelBundledFwStatus.ForeColor = Color.Red;
@@ -417,7 +416,7 @@ namespace SoftwareUpdateTool
                     // ScsiCmd_Ret receives the read result that DisplayDetectStatus checks for the
                     // access-denied status.
                     phoneInfo = this.product.ReadPhoneInformation(this.fwPage.ImagePath, out ScsiCmd_Ret); /*読版號*/
-                    crntPhoneSWVersion = ParsePhoneInfo(phoneInfo.SwVersion.ToString());
+                    crntPhoneSWVersion = ParsePhoneInfo(phoneInfo.SwVersion);
                     labelCurntImgVersion.Text = crntPhoneSWVersion;
                     skuVersion = GetSkuVersion(crntPhoneSWVersion);
                     
@@ -562,7 +561,7 @@ namespace SoftwareUpdateTool
             {
                 switch(result)
                 {
-                    case 0L:
+                    case S_NO_ERROR:
                         // Only RD users get the product's message. AdjustFinishTab then sets the
                         // tag and message texts itself.
                         if(toolParam.ToolUser == ToolParam.User.RD)
@@ -584,7 +583,7 @@ namespace SoftwareUpdateTool
                         this.tabPageCtrl.SelectTab(this.tabPageFinish);
                         return;
 
-                    case 50706L:
+                    case ALRIRIO_RESULT_INVALID_SKU:
                         SetErrorMessage(0x11L, locale.LoadText("USERMSG_INVALID_IMAGE"));
                         this.tabPageCtrl.SelectTab(this.tabPageFinish);
                         return;
@@ -594,7 +593,7 @@ namespace SoftwareUpdateTool
                         this.tabPageCtrl.SelectTab(this.tabPageFinish);
                         return;
 
-                    case 50712L:
+                    case ALRIRIO_RESULT_INVALID_VERCODE:
                         SetErrorMessage(0x11L, locale.LoadText("USERMSG_NOT_ALLOW_DOWNGRADE"));
                         this.tabPageCtrl.SelectTab(this.tabPageFinish);
                         return;
@@ -641,8 +640,8 @@ namespace SoftwareUpdateTool
             {
                 this.product.LoadPidModel(imagePath);
                 this.imageInfo = this.product.LoadPhoneInformation(imagePath);
-                labelUpdateVersion.Text = imageInfo.SwVersion.ToString();
-                romSWVersion = imageInfo.SwVersion.ToString();
+                labelUpdateVersion.Text = imageInfo.SwVersion;
+                romSWVersion = imageInfo.SwVersion;
                 DynamicLoadBackgroundImage(GetProductName(romSWVersion));
             }
         }

@@ -683,7 +683,7 @@ namespace SoftwareUpdateTool
 
             // The section name depends on the OS version. Only the exact value "1" disables the
             // wizard.
-            string disableWizard = MyCommonFunction.Common.ReadIniString(this.GetPlatform(), "DisableWizard", Path.Combine(this.toolParam.ToolFolder, "config.ini"));
+            string disableWizard = Common.ReadIniString(this.GetPlatform(), "DisableWizard", Path.Combine(this.toolParam.ToolFolder, "config.ini"));
             if (!string.IsNullOrEmpty(disableWizard) && string.Compare(disableWizard,"1") == 0)
             {
                 this.detector.DisableWizard();
@@ -1419,7 +1419,7 @@ namespace SoftwareUpdateTool
                 this.comboBoxSelectedFwOption.SelectedItem = old;
             }
 
-            MyCommonFunction.Common.LogMessage(string.Format("New option is {0}.", GetOptionValue(this.comboBoxSelectedFwOption.SelectedItem as string).ToString()));
+            Common.LogMessage(string.Format("New option is {0}.", GetOptionValue(this.comboBoxSelectedFwOption.SelectedItem as string).ToString()));
         }
 
         /// <summary>

@@ -122,7 +122,6 @@ namespace SoftwareUpdateTool
                 default:
                     break;
             }
-            return;
         }
         private void FormUserWarning_Load(object sender, EventArgs e)
         {
